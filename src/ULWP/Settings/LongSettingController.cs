@@ -1,0 +1,20 @@
+namespace PelsaLio.ULWP.Settings
+{
+	using UnityEngine;
+	
+	public abstract class LongSettingController : SettingController
+	{
+		/// <summary>
+		/// Unparsable input is logged and ignored.
+		/// </summary>
+		public override void OnSettingChange(string key, string value) {
+			try {
+				OnSettingChange(key, long.Parse(value));
+			} catch (System.Exception ex) {
+				Debug.LogException(ex);
+			}
+		}
+
+		public abstract void OnSettingChange(string key, long value);
+	}
+}
