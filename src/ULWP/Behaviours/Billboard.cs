@@ -12,7 +12,7 @@ namespace PelsaLio.ULWP.Behaviours
         {
             // Aims forward away from the camera by looking at the point mirrored through this
             // object, so the visible face points toward the camera.
-            transform.LookAt(2f * transform.position - Camera.main.transform.position, Vector3.up);
+            transform.LookAt(2f * transform.position - UnityEngine.Camera.main.transform.position, Vector3.up);
         }
     }
 }
