@@ -7,10 +7,10 @@ namespace PelsaLio.ULWP.Settings
 		public SpawnerEmitter Emitter;
 
 		/// <summary>
-		/// Gets the normalized 0..1 value, the same as SpawnerEmitterIntensitySetting.
+		/// Gets the normalized 0..1 value, which becomes the emitter's Count.
 		/// </summary>
 		public override void OnSettingChange(string key, float value) {
-			Emitter.Intensity = value;
+			Emitter.Count = value;
 		}
 	}
 }
