@@ -197,7 +197,7 @@ sealed class WallpaperScene
         yield return ("scroller", CameraController.Scroller.GetType().Name);
         yield return ("layers x", string.Join(", ", layers.Select(l => l.position.x.ToString("F2"))));
         yield return ("leaves", $"{alive.Count} alive of {spawned.Count} spawned"
-            + (alive.Count > 0 ? $", the first at {alive[0].transform.position} scale {alive[0].transform.localScale}" : ""));
+            + (alive.Count > 0 ? $", the oldest at {alive[0].transform.position} scale {alive[0].transform.localScale}" : ""));
         yield return ("leaf emitters", $"intensity {timeEmitter.Intensity:F2}, count {burstEmitter.Count:F2}, scale factor {randomScale.ScaleFactor:F2}");
         yield return ("sensitivity", $"scrolling {CameraController.ScrollingSensitivity:F2}, automatic speed {CameraController.AutomaticMovementSpeedRatio:F2}, bounce {automaticMovement.ChangeDirection}");
         yield return ("frame rate", $"{Application.targetFrameRate}, vSync {QualitySettings.vSyncCount}");
