@@ -43,7 +43,7 @@ public class BridgeTests
     [Fact]
     public void ListenersChainUnderOneIdAndUnregister()
     {
-        Scene.Load(() => Scene.Add<EventsProxy>());
+        Scene.Load(() => { Scene.Add<EventsProxy>(); Scene.Add<Settings>(); });
         var calls = new List<string>();
         EventsProxy.OnEventListener first = (message, sender) => calls.Add("first"), second = (message, sender) => calls.Add("second");
         EventsProxy.RegisterListener("h", first);
@@ -53,8 +53,16 @@ public class BridgeTests
         proxy.Receive("h;m;STRING;");
         EventsProxy.UnregisterListener("h", first);
         proxy.Receive("h;m;STRING;");
+        // With its last listener gone, a handler id or a setting key is as if none had registered.
+        EventsProxy.UnregisterListener("h", second);
+        proxy.Receive("h;m;STRING;");
+        EventsProxy.RegisterListener("h", first);
         EventsProxy.UnregisterListeners("h");
         proxy.Receive("h;m;STRING;");
+        Settings.OnSettingChangeCallback setting = (key, value) => calls.Add(key);
+        Settings.RegisterListener("k", setting);
+        Settings.UnregisterListener("k", setting);
+        Scene.Setting("k", "v");
 
         Assert.Equal(new[] { "first", "second", "second" }, calls);
     }
@@ -72,7 +80,7 @@ public class BridgeTests
         }
 
         Assert.Equal("a;b", RoundTrip(m => m.SetData("a;b")).GetData());
-        Assert.Equal(new[] { "a&b", "c;d", "" }, RoundTrip(m => m.SetData(new[] { "a&b", "c;d" })).GetDataStrings());
+        Assert.Equal(new[] { "a&b", "c;d" }, RoundTrip(m => m.SetData(new[] { "a&b", "c;d" })).GetDataStrings());
         Assert.Equal(-7, RoundTrip(m => m.SetData(-7)).GetDataInt());
         Assert.Equal(1L << 40, RoundTrip(m => m.SetData(1L << 40)).GetDataLong());
         Assert.Equal(2.5f, RoundTrip(m => m.SetData(2.5f)).GetDataFloat());
@@ -150,7 +158,7 @@ public class BridgeTests
             ("normalized", "25"), ("strings", "a%26b%26"), ("color", "-13408615") })
             Scene.Setting(key, value);
 
-        Assert.Equal(new object[] { true, -3, 1L << 40, 2.5f, 0.25f, new[] { "a", "b", "" }, new Color32 { r = 0x33, g = 0x66, b = 0x99, a = 0xFF } }, recorded);
+        Assert.Equal(new object[] { true, -3, 1L << 40, 2.5f, 0.25f, new[] { "a", "b" }, new Color32 { r = 0x33, g = 0x66, b = 0x99, a = 0xFF } }, recorded);
     }
 
     [Fact]

@@ -171,8 +171,12 @@ namespace PelsaLio.Common
 
 		public static void UnregisterListener(string handlerId, OnEventListener listener)
 		{
-			if (listeners.ContainsKey(handlerId))
+			if (listeners.ContainsKey(handlerId)) {
 				listeners[handlerId] -= listener;
+				// Removing the last listener leaves null, which Receive would call.
+				if (listeners[handlerId] == null)
+					listeners.Remove(handlerId);
+			}
 		}
 	}
 }

@@ -2,6 +2,7 @@ namespace PelsaLio.Common
 {
 	using System.Collections.Generic;
 	using System;
+	using System.Globalization;
 	using System.Text;
 	
 	/// <summary>
@@ -112,18 +113,13 @@ namespace PelsaLio.Common
 		}
 		
 		/// <summary>
-		/// The trailing separator adds one empty entry; integer division by 2 drops it, as well as
-		/// any unpaired key. A repeated key keeps its last value.
+		/// Integer division by 2 drops an unpaired key. A repeated key keeps its last value.
 		/// </summary>
 		public Dictionary<string,string> GetDataParameters()
 		{
 			Dictionary<string,string> result = new Dictionary<string, string>();
-			string[] tmp = GetDataStrings();
-			for (int i = 0; i < tmp.Length; i++) {
-				// Turns "+" into a space after unescaping, so a literal "+" in a key or value
-				// cannot survive.
-				tmp[i] = tmp[i].Replace('+', ' ');
-			}
+			// "+" stands for a space before unescaping, so an escaped "%2B" stays a plus.
+			string[] tmp = StringArrayConverter.Parse(GetData().Replace('+', ' '));
 			for (int i = 0; i < (tmp.Length/2); i++) {
 				result[tmp[i*2]] = tmp[i*2+1];
 			}
@@ -151,17 +147,17 @@ namespace PelsaLio.Common
 		}
 
 		/// <summary>
-		/// Convert.ToString uses the current culture, so the decimal separator may differ between
-		/// devices.
+		/// Written and read with the invariant culture, so the decimal separator is "." on every
+		/// device.
 		/// </summary>
 		public void SetData(float value) {
 			SetDataType(EDataType.FLOAT);
-			SetDataStringValue(Convert.ToString(value));
+			SetDataStringValue(Convert.ToString(value, CultureInfo.InvariantCulture));
 		}
 		
 		public float GetDataFloat()
 		{
-			return (float) Convert.ToDouble(GetData());
+			return (float) Convert.ToDouble(GetData(), CultureInfo.InvariantCulture);
 		}
 		
 		public void SetData(bool value) {

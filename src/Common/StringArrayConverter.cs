@@ -23,9 +23,11 @@ namespace PelsaLio.Common
 
 		public static String[] Parse(String value)
 		{
-			// The trailing "&" leaves an empty final entry, so Parse("a&b&") returns three
-			// entries.
+			// Every entry ends with "&", so the empty piece after the last one is no entry:
+			// Parse("a&b&") returns two entries.
 			String[] entries = value.Split(new string[]{SPLITTER}, StringSplitOptions.None );
+			if (entries[entries.Length - 1].Length == 0)
+				Array.Resize(ref entries, entries.Length - 1);
 			for (int i = 0; i < entries.Length; i++) {
 				entries[i] = Uri.UnescapeDataString(entries[i]);
 			}

@@ -75,9 +75,9 @@ namespace PelsaLio.ULWP
 			ev.Yarr = new float[ev.PointerCount];
 			// Expects keys "X.0", "Y.0", "X.1" and so on for each pointer; a missing key throws.
 			for (int i = 0; i < ev.PointerCount; i++) {
-				// float.Parse follows the current culture.
-				ev.Xarr [i] = float.Parse (parameters ["X."+i]);
-				ev.Yarr [i] = float.Parse (parameters ["Y."+i]);
+				// The Java side writes "." as the decimal separator, whatever the device's culture.
+				ev.Xarr [i] = float.Parse (parameters ["X."+i], System.Globalization.CultureInfo.InvariantCulture);
+				ev.Yarr [i] = float.Parse (parameters ["Y."+i], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			OnMotionEvent (ev);		
 		}

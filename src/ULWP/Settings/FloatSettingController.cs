@@ -10,7 +10,7 @@ namespace PelsaLio.ULWP.Settings
 		public override void OnSettingChange(string key, string value)
 		{
 			try {
-				OnSettingChange(key, (float)double.Parse(value));
+				OnSettingChange(key, (float)double.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
 			} catch (System.Exception ex) {
 				Debug.LogException(ex);
 			}

@@ -57,8 +57,11 @@ namespace PelsaLio.ULWP.Settings
 		}
 
 		public static void UnregisterListener(string key, OnSettingChangeCallback callback) {
-			if (onSettingChangeListeners.ContainsKey(key))
+			if (onSettingChangeListeners.ContainsKey(key)) {
 				onSettingChangeListeners[key] = (OnSettingChangeCallback)System.Delegate.Remove(onSettingChangeListeners[key], callback);
+				if (onSettingChangeListeners[key] == null)
+					onSettingChangeListeners.Remove(key);
+			}
 		}
 
 		/// <summary>

@@ -6,7 +6,7 @@ namespace PelsaLio.ULWP.Settings
 	public abstract class StringsSettingController : SettingController
 	{
 		/// <summary>
-		/// The value is an "&amp;"-joined, escaped list, always with a trailing empty entry.
+		/// The value is an "&amp;"-joined, escaped list, each entry ended by "&amp;".
 		/// </summary>
 		public override void OnSettingChange(string key, string value)
 		{
