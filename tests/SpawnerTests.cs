@@ -156,12 +156,18 @@ public class SpawnerTests
     [Fact]
     public void TheBurstEmitterSpawnsABatchInItsCountRangeOncePerPeriod()
     {
-        Load(() => { var burst = Child<SpawnerBurstEmitter>(); burst.CountFrom = 2; burst.CountTo = 4; });
+        SpawnerBurstEmitter burst = null;
+        Load(() => { burst = Child<SpawnerBurstEmitter>(); burst.CountFrom = 2; burst.CountTo = 4; });
 
         var counts = Enumerable.Range(0, 8).Select(i => { int before = Alive(); Scene.Frames(1, 0.7f); return Alive() - before; }).ToList();
+        // A quarter gives half the counts, 1 to 2: a batch of 1 in the next two frames.
+        burst.Count = 0.25f;
+        int quarter = Alive();
+        Scene.Frames(2, 0.7f);
 
         Assert.Equal(new[] { false, true, true, false, true, true, false, true }, counts.Select(c => c > 0));
         Assert.All(counts.Where(c => c > 0), c => Assert.InRange(c, 2, 3));
+        Assert.Equal(1, Alive() - quarter);
     }
 
     [Fact]

@@ -23,13 +23,13 @@ namespace PelsaLio.Spawner
         }
         
         /// <summary>
-        /// The intensity result is truncated to int before it scales the counts.
+        /// The intensity result scales the counts, which are then truncated to int.
         /// </summary>
         protected override void onParametersUpdate()
         {
             base.onParametersUpdate();
-            currentCountFrom = CountFrom * (int) NormilizedIntensityUtils.Get(Count);
-            currentCountTo = CountTo * (int) NormilizedIntensityUtils.Get(Count);
+            currentCountFrom = (int) (CountFrom * NormilizedIntensityUtils.Get(Count));
+            currentCountTo = (int) (CountTo * NormilizedIntensityUtils.Get(Count));
             currentPeriodicity = Periodicity * NormilizedIntensityUtils.Get(Intensity);
         }
 
