@@ -123,6 +123,11 @@ public class CameraTests
         // 400 pixels at 400 dpi: half the momentum goes each frame of 0.1 s, 0.025 of it the first.
         Assert.Equal(0.525f, first, 3);
         Assert.Equal(0.55f, CameraController.Scrolling.x, 3);
+        // A device that doesn't know its dpi reports 0, which counts as 160.
+        Screen.dpi = 0;
+        Touch(MotionEvents.MotionEvent.ACTION_MOVE, 100);
+        Scene.Frames(30);
+        Assert.Equal(0.55f + 0.05f * 400 / 160, CameraController.Scrolling.x, 3);
     }
 
     [Fact]
@@ -213,6 +218,7 @@ public class CameraTests
         Scene.Frames(1);
 
         Assert.Equal(before + 0.1f * 0.1f * 4, CameraController.Scrolling.x, 4);
+        Assert.Equal(0.5f, CameraController.Scrolling.z);
     }
 
     [Fact]

@@ -33,7 +33,7 @@ namespace PelsaLio.ULWP.Camera {
 			if (ChangeDirection) {
 				if (desiredScrolling.x >= 1f || desiredScrolling.x <= 0f) {
 					speed.x *= -1f;
-					if (desiredScrolling.x > 1f)
+					if (desiredScrolling.x >= 1f)
 						desiredScrolling.x = 1f;
 					else
 						desiredScrolling.x = 0f;
@@ -42,14 +42,15 @@ namespace PelsaLio.ULWP.Camera {
 			if (ChangeDirection) {
 				if (desiredScrolling.y >= 1f || desiredScrolling.y <= 0f) {
 					speed.y *= -1f;
-					if (desiredScrolling.y > 1f)
+					if (desiredScrolling.y >= 1f)
 						desiredScrolling.y = 1f;
 					else
 						desiredScrolling.y = 0f;
 				}
 			}
 
-			CameraController.Scrolling = desiredScrolling;
+			// Only x and y move; z stays as the other behaviours set it.
+			CameraController.Scrolling = new Vector3(desiredScrolling.x, desiredScrolling.y, CameraController.Scrolling.z);
 		}
 	}
 }

@@ -18,6 +18,13 @@ namespace PelsaLio.ULWP.Camera {
         protected Vector2 offsetMomentum = Vector2.zero;
         protected Vector2 previousOffset = new Vector2(0.5f, 0.5f);
 
+        /// <summary>
+        /// Starts from the offset as it is now, so an offset away from the centre adds no momentum.
+        /// </summary>
+        public override void OnRegister() {
+            previousOffset = LiveWallpaper.WallpaperOffset.Offset;
+        }
+
         public override void OnUpdate() {
             // Only the change since the last frame adds momentum, scaled by sensitivity.
             offsetMomentum += ( LiveWallpaper.WallpaperOffset.Offset - previousOffset )

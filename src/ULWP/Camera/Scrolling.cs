@@ -25,8 +25,12 @@ namespace PelsaLio.ULWP.Camera {
 		protected override void Start ()
 		{
 			base.Start ();
-			// The handler is added in Start and is never removed in this class.
+			// The handler is added in Start and removed in OnDestroy.
 			MotionEvents.OnMotionEvent += onMotionEvent;
+		}
+
+		void OnDestroy () {
+			MotionEvents.OnMotionEvent -= onMotionEvent;
 		}
 
 		protected void onMotionEvent(MotionEvents.MotionEvent motionEvent)
@@ -44,8 +48,8 @@ namespace PelsaLio.ULWP.Camera {
 		public override void OnUpdate() {
 			dPosition = Vector2.Lerp( dPosition, Vector2.zero, Time.deltaTime * momentumLerp );
 			// Divided by dpi so a swipe of the same physical length moves the same amount on any
-			// screen. With a zero dpi the result is not finite.
-			Vector2 t = dPosition * CameraController.ScrollingSensitivity * 50 * Time.deltaTime * momentumPower * 0.01f / Screen.dpi;
+			// screen. A device that doesn't know its dpi reports 0: Android's baseline 160 stands in.
+			Vector2 t = dPosition * CameraController.ScrollingSensitivity * 50 * Time.deltaTime * momentumPower * 0.01f / (Screen.dpi > 0 ? Screen.dpi : 160);
 
 			CameraController.Scrolling += new Vector3(
 				changeX ? t.x : 0,
