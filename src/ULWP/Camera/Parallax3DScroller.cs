@@ -24,10 +24,10 @@ namespace PelsaLio.ULWP.Camera {
 
 		public override void Scroll(Vector3 scrolling) {
 			UnityEngine.Camera camera = CameraController.MainCamera;
-			// The constant is degrees to radians. Scrolling lerps between each range's x and y.
-			float u = -0.017453292f * (rotateX.x + (rotateX.y - rotateX.x) * scrolling.x);
+			// Scrolling lerps between each range's x and y.
+			float u = -Mathf.Deg2Rad * (rotateX.x + (rotateX.y - rotateX.x) * scrolling.x);
 			// Subtracting pi/2 makes a zero angle sit level with the target.
-			float v = 0.017453292f * (rotateY.x + (rotateY.y - rotateY.x) * scrolling.y)
+			float v = Mathf.Deg2Rad * (rotateY.x + (rotateY.y - rotateY.x) * scrolling.y)
 				- Mathf.PI/2;
     
 		    float x = -R * Mathf.Sin(v) * Mathf.Sin(u);
