@@ -148,19 +148,19 @@ namespace PelsaLio.Spawner
         /// </summary>
         public class RandomRotation : ARotation
         {
-            protected Vector3 startScale;
+            protected Vector3 startRotation;
             protected Vector3 size;
 
             public RandomRotation(Vector3 rot1, Vector3 rot2)
             {
-                startScale = rot1;
+                startRotation = rot1;
                 size = rot2 - rot1;
             }
 
             public override Vector3 GetRotation()
             {
-                return new Vector3(startScale.x + Random.value * size.x, startScale.y + Random.value * size.y,
-                    startScale.z + Random.value * size.z);
+                return new Vector3(startRotation.x + Random.value * size.x, startRotation.y + Random.value * size.y,
+                    startRotation.z + Random.value * size.z);
             }
         }
 
