@@ -57,8 +57,7 @@ namespace PelsaLio.ULWP.Camera {
 			else {
 				// Finds only an active object in the scene; none gives null, which Register
 				// ignores.
-				System.Object o = FindObjectOfType(type);
-				return o == null ? null : (ICameraControllerBehaviour)o;
+				return (ICameraControllerBehaviour)FindObjectOfType(type);
 			}
 		}
 	}

@@ -12,7 +12,7 @@ namespace PelsaLio.ULWP.Settings
 
 		public override void OnSettingChange(string key, string value) {
 			try {
-				OnSettingChange(key, Mathf.Clamp( (float)double.Parse(value, System.Globalization.CultureInfo.InvariantCulture) / (float)MaxValue, 0.0f, 1.0f ));
+				OnSettingChange(key, Mathf.Clamp( (float)double.Parse(value, System.Globalization.CultureInfo.InvariantCulture) / MaxValue, 0.0f, 1.0f ));
 			} catch (System.Exception ex) {
 				Debug.LogException(ex);
 			}

@@ -52,13 +52,13 @@ namespace PelsaLio.ULWP.Settings
 			if (!onSettingChangeListeners.ContainsKey(key)) {
 				onSettingChangeListeners[key] = callback;
 			} else {
-				onSettingChangeListeners[key] = (OnSettingChangeCallback)System.Delegate.Combine(onSettingChangeListeners[key], callback);
+				onSettingChangeListeners[key] += callback;
 			}
 		}
 
 		public static void UnregisterListener(string key, OnSettingChangeCallback callback) {
 			if (onSettingChangeListeners.ContainsKey(key)) {
-				onSettingChangeListeners[key] = (OnSettingChangeCallback)System.Delegate.Remove(onSettingChangeListeners[key], callback);
+				onSettingChangeListeners[key] -= callback;
 				if (onSettingChangeListeners[key] == null)
 					onSettingChangeListeners.Remove(key);
 			}
