@@ -3,11 +3,7 @@ using UnityEngine;
 namespace PelsaLio.ULWP.Behaviours
 {
     public class Billboard : MonoBehaviour
-    {       
-        public Billboard()
-        {
-        }
-
+    {
         private void Update()
         {
             // Aims forward away from the camera by looking at the point mirrored through this

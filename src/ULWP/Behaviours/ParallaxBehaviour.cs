@@ -7,11 +7,6 @@ namespace PelsaLio.ULWP.Behaviours
 	/// </summary>
 	public class ParallaxBehaviour : MonoBehaviour
 	{
-
-		public ParallaxBehaviour()
-		{
-		}
-
 		private void Start()
 		{
 
