@@ -13,7 +13,7 @@ namespace PelsaLio.ULWP.Camera {
 		}
 
 
-		// ----------------------- IValueChangeHandler implementation -----------------------
+		// ----------------------- BooleanSettingController implementation -----------------------
 		public override void OnSettingChange(string key, bool value) {
 			FindObjectOfType<AutomaticMovement>().ChangeDirection = value;
 		}

@@ -9,7 +9,7 @@ namespace PelsaLio.ULWP.Camera {
 		}
 
 
-		// ----------------------- IValueChangeHandler implementation -----------------------
+		// ----------------------- FloatSettingController implementation -----------------------
 		public override void OnSettingChange(string key, float value) {
 			// The setting arrives as 0..100; the controller clamps the result to 0..1.
 			CameraController.AutomaticMovementSpeedRatioNormalized = value / 100;

@@ -9,7 +9,7 @@ namespace PelsaLio.ULWP.Camera {
     public class CameraBehaviourSetting : BooleanSettingController {
 		[SerializeField] protected CameraControllerBehaviourBase behaviour;
 
-		// ----------------------- CameraSettingsListener implementation -----------------------
+		// ----------------------- BooleanSettingController implementation -----------------------
 		public override void OnSettingChange(string key, bool value) {
 			if (value)
 				CameraController.RegisterBehaviour(behaviour);

@@ -20,7 +20,7 @@ namespace PelsaLio.ULWP.Camera {
         protected Vector2 currentOffset;
 
 
-        // ----------------------- Monobehaviour implementation
+        // ----------------------- CameraControllerBehaviourBase implementation
 
         public override void OnUpdate() {
             currentOffset = Vector2.Lerp( currentOffset, LiveWallpaper.WallpaperOffset.Offset,

@@ -44,7 +44,7 @@ namespace PelsaLio.ULWP.Camera {
 			return true;
 		}
 
-		// ----------------------- MonoBehaviour implementation -----------------------
+		// ----------------------- ScrollerBase implementations -----------------------
 		public override void OnReset() {
 			// Puts every layer back at its stored base position.
 			base.OnReset();

@@ -35,7 +35,7 @@ namespace PelsaLio.ULWP.Camera {
 		}
 
 
-		// ----------------------- CameraSettingsListener implementations -----------------------
+		// ----------------------- StringsSettingController implementation -----------------------
 		public override void OnSettingChange(string settingId, string[] values) {
 			String value = values[0];
 

@@ -28,7 +28,7 @@ namespace PelsaLio.ULWP.Camera {
 		}
 
 
-		// ----------------------- IValueChangeHandler implementation -----------------------
+		// ----------------------- StringsSettingController implementation -----------------------
 		public override void OnSettingChange(string settingKey, string[] values) {
 			String value = values[0];
 

@@ -9,7 +9,7 @@ namespace PelsaLio.ULWP.Camera {
 		}
 
 
-		// ----------------------- CameraSettingsListener implementation -----------------------
+		// ----------------------- FloatSettingController implementation -----------------------
 		public override void OnSettingChange(string key, float value) {
 			// The slider is 0..100; 50 gives sensitivity 1.
 			CameraController.ScrollingSensitivityNormalized = value / 100;
